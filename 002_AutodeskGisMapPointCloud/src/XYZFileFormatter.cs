@@ -1,0 +1,72 @@
+#region Using directives
+
+#endregion
+
+
+namespace Autodesk.Gis.Map.PointCloud
+{
+    public partial class XYZFileFormatter : System.IDisposable
+    {
+
+        /// <summary>
+        /// A null implementation reports a finished, successful state; Result then returns 1.
+        /// </summary>
+        private unsafe XYZFileFormatterImp* pImp;
+       public unsafe bool Finished()
+        {
+          XYZFileFormatterImp* pImp_ = pImp;
+          if (null != pImp_)
+            {
+              return pImp_->Finished();
+            }
+          return true;
+        }
+        public unsafe double Progress()
+        {
+         XYZFileFormatterImp* pImp_ = pImp;
+         if (null != pImp_)
+           {
+             return pImp_->Progress();
+           }
+         // With no implementation, progress is complete, 1.0.
+         return 1.0;
+        }
+        public unsafe bool Cancel()
+        {
+         XYZFileFormatterImp* pImp_ = pImp;
+         if (null != pImp_)
+           {
+             // Forwards the cancel request; without an implementation it reports true.
+             return pImp_->Cancel();
+           }
+         return true;
+        }
+
+        public unsafe int Result()
+        {
+         XYZFileFormatterImp* pImp_ = pImp;
+         if (null != pImp_)
+            {
+              return (int)pImp_->Result();
+            }
+         return 1;
+        }
+
+        #region IDisposable Members
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                dispose();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            System.GC.SuppressFinalize(this);
+        }
+
+        #endregion
+    }
+}
