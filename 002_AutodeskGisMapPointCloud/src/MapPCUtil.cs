@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace Autodesk.Gis.Map.PointCloud;
 
-public class MapPCUtil : IDisposable
+public partial class MapPCUtil : IDisposable
 {
 	/// <summary>
 	/// Marshals the result as a one-byte boolean instead of the default four-byte form.

@@ -15,7 +15,7 @@ namespace Autodesk.Gis.Map.PointCloud
     /// Wraps a native style rule either as a borrowed reference or as an owned 32-byte copy; m_ref
     /// decides whether Dispose frees it.
     /// </summary>
-    public class StyleRule : System.IDisposable
+    public partial class StyleRule : System.IDisposable
     {
         /// <summary>
         /// Borrowed pointer: the native owner controls its lifetime, and this wrapper must not

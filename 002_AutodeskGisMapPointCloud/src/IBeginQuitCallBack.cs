@@ -1,0 +1,7 @@
+namespace Autodesk.Gis.Map.PointCloud
+{
+    public interface IBeginQuitCallBack
+    {
+        bool ShouldQuitMap();
+    }
+}

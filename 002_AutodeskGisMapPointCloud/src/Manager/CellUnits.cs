@@ -1,0 +1,10 @@
+namespace Autodesk.Gis.Map.PointCloud.Manager
+{
+    public enum CellUnits
+    {
+        Meters,
+        ApproximateFeet,
+        USSurveyFeet,
+        FeetInches
+    }
+}
