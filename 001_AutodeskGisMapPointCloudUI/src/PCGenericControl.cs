@@ -229,7 +229,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         public void AddIndexFileFromDM()
         {
             List<string> indexFileList = new List<string>();
-            Autodesk.Gis.Map.PointCloud.Manager.MapPCUtil.GetIndexFileNames(ref indexFileList);
+            Autodesk.Gis.Map.PointCloud.MapPCUtil.GetIndexFileNames(ref indexFileList);
             // Only file names not already in the grid are added.
             PcDataGrid.AddUniqueFileList(indexFileList);
         }

@@ -1,0 +1,54 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+using Autodesk.Gis.Map.PointCloud.UI.UserControls;
+
+namespace Autodesk.Gis.Map.PointCloud.UI
+{
+    public partial class PointCloudManager : PCGenericControl
+    {
+        public PointCloudManager()
+        {
+            InitializeComponent();
+            InitializeToolStrip();
+            InitializeDataGrid();
+        }
+
+        /// <summary>Runs from the base constructor, before this one.</summary>
+        protected override void ReadLocalData()
+        {
+            _datumViewList = new DataGridItemList(true);
+            _datumViewList.ReadLocalData();
+        }
+
+        protected override ToolStrip WfToolStrip
+        {
+            get { return toolStrip; }
+        }
+
+        protected override BaseDataGrid PcDataGrid
+        {
+            get { return dataGrid; }
+        }
+
+        protected override System.Windows.Controls.Button BtnGenerate
+        {
+            get { return btnGenerate; }
+        }
+
+        protected override System.Windows.Controls.Button BtnAddToMap
+        {
+            get { return btnAddToMap; }
+        }
+
+        protected override TextBlock TbStatusMsg
+        {
+            get { return tbStatusMsg; }
+        }
+
+        private void btnAddToMap_Click(object sender, RoutedEventArgs e)
+        {
+            _datumViewList.AddToMap(_datumViewList.SelectedItems);
+        }
+    }
+}
