@@ -29,26 +29,17 @@ namespace Autodesk.Windows
         /// <summary>The button id that the host's user picks in the next dialogs shown.</summary>
         public static int UserChoice { get; set; }
 
-        /// <summary>The ids of the dialogs shown so far, in order.</summary>
-        public static List<string> Shown { get; } = new List<string>();
-
-        private TaskDialog(string id)
-        {
-            Id = id;
-        }
-
-        public string Id { get; }
+        public string Id { get; set; }
         public string MainInstruction { get; set; }
         public List<TaskDialogButton> Buttons { get; } = new List<TaskDialogButton>();
 
         public static TaskDialog CreateFromFile(Uri file, string id, object owner)
         {
-            return new TaskDialog(id);
+            return new TaskDialog { Id = id };
         }
 
         public int Show()
         {
-            Shown.Add(Id);
             return UserChoice;
         }
     }

@@ -19,6 +19,7 @@ namespace Autodesk.AutoCAD.Utilities.PointCloud
         private const int NearestPoints = 4;
         private readonly List<string> m_files = new List<string>();
 
+        // Kept as set; this stand-in always grids the whole bounds and fills gaps as FillGaps says.
         public bool FillAllGaps { get; set; }
         public bool FillBounds { get; set; }
         public bool Interpolate { get; set; }
