@@ -1,4 +1,3 @@
-using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using Autodesk.Gis.Map.PointCloud.UI.UserControls;
@@ -44,11 +43,6 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         protected override TextBlock TbStatusMsg
         {
             get { return tbStatusMsg; }
-        }
-
-        private void btnAddToMap_Click(object sender, RoutedEventArgs e)
-        {
-            _datumViewList.AddToMap(_datumViewList.SelectedItems);
         }
     }
 }

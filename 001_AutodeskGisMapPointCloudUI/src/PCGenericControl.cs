@@ -427,6 +427,14 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         }
 
         /// <summary>
+        /// Adds each selected converted output to the host's map.
+        /// </summary>
+        protected void btnAddToMap_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            _datumViewList.AddToMap(_datumViewList.SelectedItems);
+        }
+
+        /// <summary>
         /// Unselect the children of the group items in the tasks.
         /// </summary>
         /// <param name="tasks"></param>
