@@ -4,17 +4,15 @@ using Autodesk.Gis.Map.PointCloud.Manager;
 
 namespace Autodesk.Gis.Map.PointCloud.UI
 {
-    /// <summary>A group row: its name, its output and its children rows, converted together.</summary>
+    /// <summary>
+    /// A group row: its name (kept as the row's source), its output and its children rows,
+    /// converted together.
+    /// </summary>
     public class ItemImp_Group : ItemImp
     {
         public ItemImp_Group(string name, string output, bool isPointCloud)
             : base(name, output, isPointCloud)
         {
-        }
-
-        public string GroupName
-        {
-            get { return Source; }
         }
 
         public List<DataGridItem> Children { get; } = new List<DataGridItem>();
