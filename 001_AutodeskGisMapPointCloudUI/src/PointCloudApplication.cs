@@ -38,7 +38,10 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         public void ShowPointCloudManager()
         {
             if (null == s_pointCloudSet)
-                s_pointCloudSet = MakePaletteSet("Point Cloud Manager", new Guid("8E3D5F0A-6C41-4C9B-9A57-3B1F2D6E7C01"), new PointCloudManager());
+            {
+                PaletteSet set = new PaletteSet("Point Cloud Manager", new Guid("8E3D5F0A-6C41-4C9B-9A57-3B1F2D6E7C01"));
+                s_pointCloudSet = AddPalette(set, new PointCloudManager(set));
+            }
             s_pointCloudSet.Visible = true;
         }
 
@@ -47,19 +50,19 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         {
             if (null == s_gridSurfaceSet)
             {
-                GridSurfaceProcessor processor = new GridSurfaceProcessor();
-                s_gridSurfaceSet = MakePaletteSet("Grid Surface Processor", new Guid("8E3D5F0A-6C41-4C9B-9A57-3B1F2D6E7C02"), processor);
+                PaletteSet set = new PaletteSet("Grid Surface Processor", new Guid("8E3D5F0A-6C41-4C9B-9A57-3B1F2D6E7C02"));
+                GridSurfaceProcessor processor = new GridSurfaceProcessor(set);
+                s_gridSurfaceSet = AddPalette(set, processor);
                 s_addIndexFilesFromDM = processor.AddIndexFileFromDM;
             }
             s_addIndexFilesFromDM();
             s_gridSurfaceSet.Visible = true;
         }
 
-        private static PaletteSet MakePaletteSet(string name, Guid id, PCGenericControl palette)
+        /// <summary>The palette was made with its set, which its constructor needs.</summary>
+        private static PaletteSet AddPalette(PaletteSet set, PCGenericControl palette)
         {
-            PaletteSet set = new PaletteSet(name, id);
-            palette.ParentWindow = set;
-            set.AddVisual(name, palette);
+            set.AddVisual(set.Name, palette);
             set.SizeChanged += (sender, e) => palette.Resize(set);
             palette.Resize(set);
             s_quitDialogs.Add(palette.ShouldQuitMapDialog);

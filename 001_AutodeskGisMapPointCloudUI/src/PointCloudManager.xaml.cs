@@ -1,13 +1,16 @@
 using System.Windows.Controls;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.Windows;
 using Autodesk.Gis.Map.PointCloud.UI.UserControls;
 
 namespace Autodesk.Gis.Map.PointCloud.UI
 {
     public partial class PointCloudManager : PCGenericControl
     {
-        public PointCloudManager()
+        /// <summary>The palette set is given first: the grid's dialogs are opened over it.</summary>
+        public PointCloudManager(PaletteSet parentWindow)
         {
+            ParentWindow = parentWindow;
             InitializeComponent();
             InitializeToolStrip();
             InitializeDataGrid();
