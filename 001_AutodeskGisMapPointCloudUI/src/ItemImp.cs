@@ -17,6 +17,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         private DateTime? m_creationTime;
         private RowHeaderImageStatusType m_status;
         private ushort m_epsgCode;
+        private ItemImp_Group m_group;
 
         public ItemImp(string source, string output, bool isPointCloud)
         {
@@ -34,12 +35,16 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         public GridCreateParams GridParams { get; }
 
         /// <summary>The group the row belongs to, null when it is in none.</summary>
-        public ItemImp_Group Group { get; set; }
+        public ItemImp_Group Group
+        {
+            get { return m_group; }
+            set { m_group = value; Notify("IsFileInGroup"); Notify("Level"); }
+        }
 
         public string Output
         {
             get { return m_output; }
-            set { m_output = value; Notify("OutputFile"); }
+            set { m_output = value; Notify("OutputFile"); Notify("OutputType"); }
         }
 
         public ushort EPSGCode
@@ -87,7 +92,9 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         internal List<GenericTask> BuildPointCloudTasks(string output)
         {
             List<GenericTask> tasks = new List<GenericTask>();
-            if (!IsIndexFile(Source))
+            if (!IsIndexFile(Source) && !IsIndexFile(output))
+                tasks.Add(new XYZFileFormatterTask(Source, output));
+            else if (!IsIndexFile(Source))
             {
                 string temp = TempFile(".txt");
                 tasks.Add(new XYZFileFormatterTask(Source, temp));
@@ -97,7 +104,10 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             else if (!IsIndexFile(output))
                 tasks.Add(new ExportTask(Source, output));
             else if (PathsEqual(Source, output))
-                tasks.Add(new CoorSysAssignerTask(Source, EPSGCode));
+            {
+                if (0 != EPSGCode)
+                    tasks.Add(new CoorSysAssignerTask(Source, EPSGCode));
+            }
             else
             {
                 ISDFileInfo info = new ISDFileInfo(Source);
@@ -118,7 +128,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
         }
 
-        private static bool IsIndexFile(string path)
+        protected static bool IsIndexFile(string path)
         {
             return string.Equals(Path.GetExtension(path), ".isd", StringComparison.OrdinalIgnoreCase);
         }

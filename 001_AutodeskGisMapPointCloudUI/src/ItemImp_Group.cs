@@ -33,8 +33,9 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         }
 
         /// <summary>
-        /// Point clouds: each child to a temporary index file, then their merge. Grids: the
-        /// children merged to a temporary index file, then its grid.
+        /// Point clouds: each child to a temporary index file, then their merge, exported when the
+        /// output is point text. Grids: the children merged to a temporary index file, then its
+        /// grid.
         /// </summary>
         public override List<GenericTask> BuildTasks()
         {
@@ -48,7 +49,13 @@ namespace Autodesk.Gis.Map.PointCloud.UI
                     temps.Add(temp);
                     tasks.AddRange(child._imp.BuildPointCloudTasks(temp));
                 }
-                tasks.Add(new MergeTask(temps, Output, EPSGCode, true));
+                string merged = IsIndexFile(Output) ? Output : TempFile(".isd");
+                tasks.Add(new MergeTask(temps, merged, EPSGCode, true));
+                if (merged != Output)
+                {
+                    tasks.Add(new ExportTask(merged, Output));
+                    tasks.Add(new FileCleanupTask(merged));
+                }
             }
             else
             {

@@ -53,7 +53,10 @@ namespace PointCloud.Tests.UI
             list[1].IsSelected = true;
             Assert.True(list.IsRemoveFromGroupBtnEnable(list.SelectedItems));
             Assert.False(list.IsGenerateEnabled(list.SelectedItems));
+            string raised = string.Empty;
+            list[1].PropertyChanged += (sender, e) => raised += e.PropertyName + " ";
             list.RemoveFromGroup();
+            Assert.Contains("IsFileInGroup Level", raised);
             Assert.Equal(new[] { "Group1", "c.xyz", "a.xyz", "b.xyz" }, list.Select(i => Path.GetFileName(i.SourceFile)));
             Assert.False(list[2].IsFileInGroup);
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -44,21 +45,34 @@ namespace PointCloud.Tests.UI
             Assert.Equal(RowHeaderImageStatusType.JobSucceeded, row.RowHeaderImageStatus);
             Assert.NotNull(row._imp.CreationTime);
             Assert.Equal(temps, Directory.GetFiles(Path.GetTempPath()).Length);
+
+            row.OutputFile = Path.Combine(m_dir, "b.txt");
+            Run(row);
+            Assert.Equal(new[] { "1 2 3 40 1" }, File.ReadAllLines(row.OutputFile));
         }
 
         [Fact]
         public void Point_cloud_group_merges_its_converted_files()
         {
             DataGridItemList list = new DataGridItemList(true);
-            AddRow(list, TestHost.Write(m_dir, "a.isd", "ISD 4326", "0 0 1 0 1")).IsSelected = true;
+            DataGridItem self = AddRow(list, TestHost.Write(m_dir, "a.isd", "ISD 4326", "0 0 1 0 1"));
+            Run(self);
+            Assert.Equal("ISD 4326", File.ReadLines(self.OutputFile).First());
+            self.IsSelected = true;
             AddRow(list, TestHost.Write(m_dir, "b.txt", "1;1;2")).IsSelected = true;
             DataGridItem group = list.CreateGroup();
             group.EPSGCode = 4326;
+            int temps = Directory.GetFiles(Path.GetTempPath()).Length;
 
             Run(group);
 
             Assert.Equal(new[] { "ISD 4326", "0 0 1 0 1", "1 1 2 0 1" }, File.ReadAllLines(Path.Combine(m_dir, "Group1.isd")));
             Assert.True(File.Exists(Path.Combine(m_dir, "a.isd")));
+
+            group.OutputFile = Path.Combine(m_dir, "Group1.xyz");
+            Run(group);
+            Assert.Equal(new[] { "0 0 1 0 1", "1 1 2 0 1" }, File.ReadAllLines(group.OutputFile));
+            Assert.Equal(temps, Directory.GetFiles(Path.GetTempPath()).Length);
         }
 
         [Fact]
@@ -67,7 +81,10 @@ namespace PointCloud.Tests.UI
             DataGridItemList list = new DataGridItemList(false);
             DataGridItem row = AddRow(list, TestHost.Write(m_dir, "a.isd", "ISD 0", "0 0 1 0 1", "1 1 3 0 1"));
             Assert.Equal(Path.Combine(m_dir, "a.tif"), row.OutputFile);
+            List<string> raised = new List<string>();
+            row.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
             row.OutputFile = Path.Combine(m_dir, "a.asc");
+            Assert.Contains("OutputType", raised);
             Run(row);
             Assert.Equal(new[] { "-9999 3", "1 -9999" }, File.ReadAllLines(row.OutputFile).Skip(6));
 
