@@ -80,6 +80,7 @@ namespace Autodesk.Gis.Map.PointCloud
                     {
                         PointCloudStyleRule.PointCloudStyleRule_Dtor(p__);
                         PointCloudStyleRule.delete(p__);
+                        m_imp = null;
                     }
                 }
             }

@@ -100,6 +100,7 @@ namespace Autodesk.Gis.Map.PointCloud
             {
                 ManagedCloudStylizationHelpers.ManagedStylization_dtor(m_importToReleaseOrDestroy);
                 ManagedCloudStylizationHelpers.delete_ManagedStylization(m_importToReleaseOrDestroy);
+                m_imp = null;
             }
         }
 

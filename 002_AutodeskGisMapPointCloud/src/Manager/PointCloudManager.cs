@@ -83,8 +83,8 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
             }
         }
         /// <summary>
-        /// Runs the native destructor before freeing the memory; the pointer is not cleared, so a
-        /// second Dispose would free it again.
+        /// Runs the native destructor before freeing the memory; the pointer is then cleared, so a
+        /// second Dispose frees nothing.
         /// </summary>
         void dispose()
         {
@@ -95,6 +95,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
                 {
                     PCM_GridCreateParams.PCM_GridCreateParams_Dtor(p__);
                     PCM_GridCreateParams.delete(p__);
+                    m_pImp = null;
                 }
             }
         }
@@ -257,6 +258,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
                 {
                     PCM_PointCloud_Datum.PCM_PointCloud_Datum_Dtor(p__);
                     PCM_PointCloud_Datum.delete(p__);
+                    m_pImp = null;
                 }
             }
         }
@@ -414,6 +416,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
                 {
                     PCM_GridSurface_Datum.PCM_GridSurface_Datum_Dtor(p__);
                     PCM_GridSurface_Datum.delete(p__);
+                    m_pImp = null;
                 }
             }
         }

@@ -26,6 +26,8 @@ namespace PointCloud.Tests.Core
             Assert.Equal(InterpolationMethod.Maximum, copy.Interpolation);
             Assert.True(copy.FillGaps);
             Assert.False(new GridCreateParams().op_Assign(gp).FillGaps);
+            copy.Dispose();
+            copy.Dispose();
         }
 
         [Fact]
@@ -40,6 +42,8 @@ namespace PointCloud.Tests.Core
             Assert.Null(pcCopy[0]);
             Assert.False(pcCopy.RemoveSourceFile(0));
             Assert.Equal(string.Empty, pcCopy.GroupName);
+            pcCopy.Dispose();
+            pcCopy.Dispose();
 
             GridSurface_Datum gs = new GridSurface_Datum();
             GridCreateParams gp = gs.GridParams;
@@ -47,6 +51,7 @@ namespace PointCloud.Tests.Core
             Assert.Equal(FileType.GeoTIFF, gs.GridParams.Type);
             gs.GridParams = gp;
             GridSurface_Datum gsCopy = new GridSurface_Datum(gs);
+            gs.Dispose();
             gs.Dispose();
             Assert.Equal(FileType.ESRIASC, gsCopy.GridParams.Type);
             Assert.Equal(string.Empty, gsCopy.OutputFile);

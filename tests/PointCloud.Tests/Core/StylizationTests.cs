@@ -46,12 +46,15 @@ namespace PointCloud.Tests.Core
             Assert.True(other.op_Equality(copy));
             Assert.Equal(2u, other.RuleCount());
             copy.Dispose();
+            copy.Dispose();
             Assert.Equal(300, other[1].maxValue);
 
             StyleRule rule = new StyleRule(original[0]);
             rule.minValue = 7;
             Assert.Equal(0, original[0].minValue);
             Assert.Equal(7, new StyleRule().op_Assign(rule).minValue);
+            rule.Dispose();
+            rule.Dispose();
         }
     }
 }
