@@ -28,10 +28,9 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             if (m_fileCopier == null)
             {
                 m_fileCopier = new FileCopier(Source, Output);
-                // The result of this directory check is not used, so copying goes ahead either
-                // way.
-                Utility.OutputfileDirectoryInvalid(Output);
-                code = m_fileCopier.Copy(true);
+                // Copying starts only when the output's folder is valid.
+                if (!Utility.OutputfileDirectoryInvalid(Output))
+                    code = m_fileCopier.Copy(true);
             }
 
             return code;

@@ -50,8 +50,8 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         }
 
         /// <summary>
-        /// After cancelling, the index file for Output is deleted even if the deleter has not
-        /// stopped yet.
+        /// After cancelling, waits for the deleter to stop, then deletes the index file for
+        /// Output.
         /// </summary>
         public override void Cancel()
         {
@@ -59,6 +59,11 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             {
                 if (!m_pointDeleter.Finished())
                     m_pointDeleter.Cancel();
+
+                while (!m_pointDeleter.Finished())
+                {
+                    System.Threading.Thread.Sleep(250);
+                }
             }
 
             if (File.Exists(Output))

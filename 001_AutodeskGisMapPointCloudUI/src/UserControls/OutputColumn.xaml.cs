@@ -19,13 +19,14 @@ namespace Autodesk.Gis.Map.PointCloud.UI.UserControls
         }
 
         /// <summary>
-        /// Opens a save dialog for the current row's output path and stores the chosen path only if
+        /// Opens a save dialog for the clicked row's output path and stores the chosen path only if
         /// it validates.
         /// </summary>
         private void btnSelectOutputPath(object sender, RoutedEventArgs e)
         {
             BaseDataGrid dg = DataGridOwner as BaseDataGrid;
-            DataGridItem selectedItem = dg.CurrentItem as DataGridItem;
+            // The row whose button was clicked, which need not be the grid's current row.
+            DataGridItem selectedItem = ((FrameworkElement)sender).DataContext as DataGridItem;
             string filter = GetOutputFilter(selectedItem);
             // Stops the palette from rolling up while the modal dialog has focus.
             using (new PaletteSetRollUpOverride(dg.ParentWindow))
