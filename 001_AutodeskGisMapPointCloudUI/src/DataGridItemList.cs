@@ -46,7 +46,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
 
         public bool IsAddToMapEnabled(IEnumerable<DataGridItem> sel)
         {
-            return sel.Any(i => !i.IsFileInGroup && null != i._imp.CreationTime);
+            return sel.Any(CanAddToMap);
         }
 
         public bool IsRemoveFromGroupBtnEnable(IEnumerable<DataGridItem> sel)
@@ -140,7 +140,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         /// <summary>Adds each selected converted output to the host's map.</summary>
         public void AddToMap(IEnumerable<DataGridItem> sel)
         {
-            foreach (DataGridItem item in sel.Where(i => !i.IsFileInGroup && null != i._imp.CreationTime))
+            foreach (DataGridItem item in sel.Where(CanAddToMap))
             {
                 if (!MapAPI.DataManagerFiles.Contains(item.OutputFile))
                     MapAPI.DataManagerFiles.Add(item.OutputFile);
@@ -185,6 +185,12 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         }
 
         #endregion
+
+        /// <summary>A converted row outside any group: its output is what Add to Map adds.</summary>
+        private static bool CanAddToMap(DataGridItem item)
+        {
+            return !item.IsFileInGroup && null != item._imp.CreationTime;
+        }
 
         private string DefaultExtension
         {
