@@ -400,6 +400,8 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             // Items inside a group are skipped so they are not converted twice, once alone and
             // once with their group.
             _tasks = dgis.ToList();
+            if (_tasks.Count == 0)
+                return;
 
             bool bNeedOverwritePC = false;
             bool bOverwrite = true;
