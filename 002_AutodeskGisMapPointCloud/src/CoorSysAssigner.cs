@@ -12,9 +12,9 @@ namespace Autodesk.Gis.Map.PointCloud
         /// <summary>
         /// Dismantle runs only when called with true, and a call with false releases nothing.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 Dismantle();
         }
 

@@ -39,9 +39,9 @@ namespace Autodesk.Gis.Map.PointCloud
         }
 
         //! \brief Managed side destructor.
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 DisposeUnmanaged();
         }
 

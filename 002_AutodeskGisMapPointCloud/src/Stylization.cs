@@ -196,11 +196,11 @@ namespace Autodesk.Gis.Map.PointCloud
         }
 
         //! \brief Managed side destructor.
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Native memory is released only when called with true, and a call with false frees
             // nothing.
-            if (A_0)
+            if (disposing)
                 DisposeUnmanaged();
         }
 
