@@ -10,10 +10,9 @@ namespace Autodesk.Gis.Map.PointCloud
         /// <summary>Gives the index file the EPSG code (0: no coordinate system).</summary>
         public unsafe WorkerResult Assign(string file, ushort epsg, bool async)
         {
-            CoorSysAssignerImp* pImp_ = pImp;
-            if (null == pImp_ || null == file)
+            if (null == pImp || null == file)
                 return WorkerResult.Failure;
-            return NativeWorker.Start(&pImp_->m_worker, async, w => CoorSysAssignerImp.Assign(w, file, epsg));
+            return NativeWorker.Start(&pImp->m_worker, async, w => CoorSysAssignerImp.Assign(w, file, epsg));
         }
 
         public unsafe bool Finished()

@@ -10,10 +10,9 @@ namespace Autodesk.Gis.Map.PointCloud
         /// <summary>Writes dest, the index file src reprojected to the EPSG code.</summary>
         public unsafe WorkerResult Reproject(string src, string dest, ushort epsg, bool async)
         {
-            CoorSysReprojectorImp* pImp_ = pImp;
-            if (null == pImp_ || null == src || null == dest)
+            if (null == pImp || null == src || null == dest)
                 return WorkerResult.Failure;
-            return NativeWorker.Start(&pImp_->m_worker, async, w => CoorSysReprojectorImp.Reproject(w, src, dest, epsg));
+            return NativeWorker.Start(&pImp->m_worker, async, w => CoorSysReprojectorImp.Reproject(w, src, dest, epsg));
         }
 
         public unsafe bool Finished()

@@ -75,11 +75,10 @@ namespace Autodesk.Gis.Map.PointCloud
                 // Borrowed rules are never destroyed here, since their owner frees them.
                 if (!m_ref)
                 {
-                    PointCloudStyleRule* p__ = m_imp;
-                    if (null != p__)
+                    if (null != m_imp)
                     {
-                        PointCloudStyleRule.PointCloudStyleRule_Dtor(p__);
-                        PointCloudStyleRule.delete(p__);
+                        PointCloudStyleRule.PointCloudStyleRule_Dtor(m_imp);
+                        PointCloudStyleRule.delete(m_imp);
                         m_imp = null;
                     }
                 }

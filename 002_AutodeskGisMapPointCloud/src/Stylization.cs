@@ -94,12 +94,10 @@ namespace Autodesk.Gis.Map.PointCloud
         private unsafe void DisposeUnmanaged()
         {
             // Destroy the native object before freeing its storage, the reverse of construction.
-            PointCloudStylization* m_importToReleaseOrDestroy = m_imp;
-
-            if (m_importToReleaseOrDestroy != null)
+            if (m_imp != null)
             {
-                ManagedCloudStylizationHelpers.ManagedStylization_dtor(m_importToReleaseOrDestroy);
-                ManagedCloudStylizationHelpers.delete_ManagedStylization(m_importToReleaseOrDestroy);
+                ManagedCloudStylizationHelpers.ManagedStylization_dtor(m_imp);
+                ManagedCloudStylizationHelpers.delete_ManagedStylization(m_imp);
                 m_imp = null;
             }
         }

@@ -10,10 +10,9 @@ namespace Autodesk.Gis.Map.PointCloud
         /// <summary>Formats the point text src into the canonical point text dest.</summary>
         public unsafe WorkerResult Format(string src, string dest, bool async)
         {
-            XYZFileFormatterImp* pImp_ = pImp;
-            if (null == pImp_ || null == src || null == dest)
+            if (null == pImp || null == src || null == dest)
                 return WorkerResult.Failure;
-            return NativeWorker.Start(&pImp_->m_worker, async, w => XYZFileFormatterImp.Format(w, src, dest));
+            return NativeWorker.Start(&pImp->m_worker, async, w => XYZFileFormatterImp.Format(w, src, dest));
         }
 
         private unsafe void dispose()

@@ -14,40 +14,36 @@ namespace Autodesk.Gis.Map.PointCloud
         private unsafe XYZFileFormatterImp* pImp;
        public unsafe bool Finished()
         {
-          XYZFileFormatterImp* pImp_ = pImp;
-          if (null != pImp_)
+          if (null != pImp)
             {
-              return pImp_->Finished();
+              return pImp->Finished();
             }
           return true;
         }
         public unsafe double Progress()
         {
-         XYZFileFormatterImp* pImp_ = pImp;
-         if (null != pImp_)
+         if (null != pImp)
            {
-             return pImp_->Progress();
+             return pImp->Progress();
            }
          // With no implementation, progress is complete, 1.0.
          return 1.0;
         }
         public unsafe bool Cancel()
         {
-         XYZFileFormatterImp* pImp_ = pImp;
-         if (null != pImp_)
+         if (null != pImp)
            {
              // Forwards the cancel request; without an implementation it reports true.
-             return pImp_->Cancel();
+             return pImp->Cancel();
            }
          return true;
         }
 
         public unsafe int Result()
         {
-         XYZFileFormatterImp* pImp_ = pImp;
-         if (null != pImp_)
+         if (null != pImp)
             {
-              return (int)pImp_->Result();
+              return (int)pImp->Result();
             }
          return 1;
         }

@@ -90,11 +90,10 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         {
             unsafe
             {
-                PCM_GridCreateParams* p__ = m_pImp;
-                if (null != p__)
+                if (null != m_pImp)
                 {
-                    PCM_GridCreateParams.PCM_GridCreateParams_Dtor(p__);
-                    PCM_GridCreateParams.delete(p__);
+                    PCM_GridCreateParams.PCM_GridCreateParams_Dtor(m_pImp);
+                    PCM_GridCreateParams.delete(m_pImp);
                     m_pImp = null;
                 }
             }
@@ -211,53 +210,52 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         private unsafe PCM_PointCloud_Datum* m_pImp;
         public unsafe PointCloud_Datum(PointCloud_Datum other)
         {
-            PCM_PointCloud_Datum* pPCM_GCP = (PCM_PointCloud_Datum*)mapImport.@new(112);
+            PCM_PointCloud_Datum* pPCM_PCD = (PCM_PointCloud_Datum*)mapImport.@new(112);
             try
             {
-                if (null == pPCM_GCP)
+                if (null == pPCM_PCD)
                 {
                     m_pImp = null;
                 }
                 else
                 {
-                    m_pImp = PCM_PointCloud_Datum.PCM_PointCloud_Datum_Ctor(pPCM_GCP, other.m_pImp);
+                    m_pImp = PCM_PointCloud_Datum.PCM_PointCloud_Datum_Ctor(pPCM_PCD, other.m_pImp);
                 }
             }
             finally
             {
                 if (null == m_pImp)
-                    PCM_PointCloud_Datum.delete(pPCM_GCP);
+                    PCM_PointCloud_Datum.delete(pPCM_PCD);
             }
         }
         public unsafe PointCloud_Datum()
         {
-            PCM_PointCloud_Datum* pPCM_GCP = (PCM_PointCloud_Datum*)mapImport.@new(112);
+            PCM_PointCloud_Datum* pPCM_PCD = (PCM_PointCloud_Datum*)mapImport.@new(112);
             try
             {
-                if (null == pPCM_GCP)
+                if (null == pPCM_PCD)
                 {
                     m_pImp = null;
                 }
                 else
                 {
-                    m_pImp = PCM_PointCloud_Datum.PCM_PointCloud_Datum_Ctor(pPCM_GCP);
+                    m_pImp = PCM_PointCloud_Datum.PCM_PointCloud_Datum_Ctor(pPCM_PCD);
                 }
             }
             finally
             {
                 if (null == m_pImp)
-                    PCM_PointCloud_Datum.delete(pPCM_GCP);
+                    PCM_PointCloud_Datum.delete(pPCM_PCD);
             }
         }
         void dispose()
         {
             unsafe
             {
-                PCM_PointCloud_Datum* p__ = m_pImp;
-                if (null != p__)
+                if (null != m_pImp)
                 {
-                    PCM_PointCloud_Datum.PCM_PointCloud_Datum_Dtor(p__);
-                    PCM_PointCloud_Datum.delete(p__);
+                    PCM_PointCloud_Datum.PCM_PointCloud_Datum_Dtor(m_pImp);
+                    PCM_PointCloud_Datum.delete(m_pImp);
                     m_pImp = null;
                 }
             }
@@ -369,53 +367,52 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         private unsafe PCM_GridSurface_Datum* m_pImp;
         public unsafe GridSurface_Datum(GridSurface_Datum other)
         {
-            PCM_GridSurface_Datum* pPCM_GCP = (PCM_GridSurface_Datum*)mapImport.@new(152);
+            PCM_GridSurface_Datum* pPCM_GSD = (PCM_GridSurface_Datum*)mapImport.@new(152);
             try
             {
-                if (null == pPCM_GCP)
+                if (null == pPCM_GSD)
                 {
                     m_pImp = null;
                 }
                 else
                 {
-                    m_pImp = PCM_GridSurface_Datum.PCM_GridSurface_Datum_Ctor(pPCM_GCP, other.m_pImp);
+                    m_pImp = PCM_GridSurface_Datum.PCM_GridSurface_Datum_Ctor(pPCM_GSD, other.m_pImp);
                 }
             }
             finally
             {
                 if (null == m_pImp)
-                    PCM_GridSurface_Datum.delete(pPCM_GCP);
+                    PCM_GridSurface_Datum.delete(pPCM_GSD);
             }
         }
         public unsafe GridSurface_Datum()
         {
-            PCM_GridSurface_Datum* pPCM_GCP = (PCM_GridSurface_Datum*)mapImport.@new(152);
+            PCM_GridSurface_Datum* pPCM_GSD = (PCM_GridSurface_Datum*)mapImport.@new(152);
             try
             {
-                if (null == pPCM_GCP)
+                if (null == pPCM_GSD)
                 {
                     m_pImp = null;
                 }
                 else
                 {
-                    m_pImp = PCM_GridSurface_Datum.PCM_GridSurface_Datum_Ctor(pPCM_GCP);
+                    m_pImp = PCM_GridSurface_Datum.PCM_GridSurface_Datum_Ctor(pPCM_GSD);
                 }
             }
             finally
             {
                 if (null == m_pImp)
-                    PCM_GridSurface_Datum.delete(pPCM_GCP);
+                    PCM_GridSurface_Datum.delete(pPCM_GSD);
             }
         }
         void dispose()
         {
             unsafe
             {
-                PCM_GridSurface_Datum* p__ = m_pImp;
-                if (null != p__)
+                if (null != m_pImp)
                 {
-                    PCM_GridSurface_Datum.PCM_GridSurface_Datum_Dtor(p__);
-                    PCM_GridSurface_Datum.delete(p__);
+                    PCM_GridSurface_Datum.PCM_GridSurface_Datum_Dtor(m_pImp);
+                    PCM_GridSurface_Datum.delete(m_pImp);
                     m_pImp = null;
                 }
             }
