@@ -270,15 +270,15 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         /// <summary>
         /// The cast relies on PCM_PointCloud_Datum starting with its PCM_Datum base.
         /// </summary>
-        public unsafe new bool RemoveSourceFile(uint i)
+        public unsafe bool RemoveSourceFile(uint i)
         {
             return PCM_Datum.RemoveSourceFile((PCM_Datum*)m_pImp, i);
         }
-        public unsafe new void ClearSourceFiles()
+        public unsafe void ClearSourceFiles()
         {
             PCM_Datum.ClearSourceFiles((PCM_Datum*)m_pImp);
         }
-        public unsafe new uint SourceFileCount()
+        public unsafe uint SourceFileCount()
         {
             return PCM_Datum.SourceFileCount((PCM_Datum*)m_pImp);
         }
@@ -287,7 +287,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         /// Exposed to other .NET languages as an indexer named SourceFile.
         /// </summary>
         [System.Runtime.CompilerServices.IndexerName("SourceFile")]
-        public unsafe new string this[uint i]
+        public unsafe string this[uint i]
         {
             get
             {
@@ -424,21 +424,21 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
             return this;
         }
 
-        public unsafe new bool RemoveSourceFile(uint i)
+        public unsafe bool RemoveSourceFile(uint i)
         {
             return PCM_Datum.RemoveSourceFile((PCM_Datum*)m_pImp, i);
         }
-        public unsafe new void ClearSourceFiles()
+        public unsafe void ClearSourceFiles()
         {
             PCM_Datum.ClearSourceFiles((PCM_Datum*)m_pImp);
         }
-        public unsafe new uint SourceFileCount()
+        public unsafe uint SourceFileCount()
         {
             return PCM_Datum.SourceFileCount((PCM_Datum*)m_pImp);
         }
 
         [System.Runtime.CompilerServices.IndexerName("SourceFile")]
-        public unsafe new string this[uint i]
+        public unsafe string this[uint i]
         {
             get
             {
