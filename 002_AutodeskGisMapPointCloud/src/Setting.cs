@@ -106,22 +106,22 @@ namespace Autodesk.Gis.Map.PointCloud
         {
             get
             {
-                var tb = new ObservableCollection<Style>();
+                var styles = new ObservableCollection<Style>();
 
                 if (MapPCUtil.HasClassification())
-                    tb.Add(ClassificationStyle);
+                    styles.Add(ClassificationStyle);
 
-                tb.Add(ElevationStyle);
+                styles.Add(ElevationStyle);
 
                 if (MapPCUtil.HasIntensity())
-                    tb.Add(IntensityStyle);
+                    styles.Add(IntensityStyle);
 
                 if (MapPCUtil.HasRGB())
-                    tb.Add(RGBStyle);
+                    styles.Add(RGBStyle);
 
-                tb.Add(ByLayerStyle);
+                styles.Add(ByLayerStyle);
 
-                return tb;
+                return styles;
             }
         }
 
