@@ -17,9 +17,9 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             object parameter, System.Globalization.CultureInfo culture)
         {
             // The value must be a boxed bool; null or any other type makes this cast throw.
-            bool outputType = (bool)value;
+            bool isSelected = (bool)value;
             
-            if (true == outputType)
+            if (true == isSelected)
             {
                 return System.Windows.Media.Brushes.White;
             }

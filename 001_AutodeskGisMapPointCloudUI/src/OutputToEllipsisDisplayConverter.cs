@@ -53,8 +53,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             if (MeasureTextWidth(text, fontSize, fontFamily) <= actualWidth)
                 return text;
             String content = text;
-            String strFileName = String.Empty;
-            strFileName = Path.GetFileName(text);
+            String strFileName = Path.GetFileName(text);
             Int32 indexStart = 0;
             Int32 deltaIndex = content.Length;
             String strCompacted = String.Empty;

@@ -449,9 +449,9 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             {
                 if (item.IsGroup)
                 {
-                    var vSt = item._imp as ItemImp_Group;
-                    if (vSt != null)
-                        vSt.UnSelectChildren();
+                    var group = item._imp as ItemImp_Group;
+                    if (group != null)
+                        group.UnSelectChildren();
                 }
             }
         }
@@ -496,16 +496,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             {
                 GenerateTimer.Stop();
                 UpdateControlsStatus(true);
-                if (this is PointCloudManager)
-                {
-                    PointCloudManager pcm = this as PointCloudManager;
-                    pcm.ValifyWholeFrame();
-                }
-                else
-                {
-                    GridSurfaceProcessor gsp = this as GridSurfaceProcessor;
-                    gsp.ValifyWholeFrame();
-                }
+                ValifyWholeFrame();
             }
         }
 
@@ -517,8 +508,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
         protected bool CanOverwrite()
         {
             bool bOverwrite = false;
-            Autodesk.Windows.TaskDialog dialog = null;
-            dialog = Autodesk.Windows.TaskDialog.CreateFromFile(
+            Autodesk.Windows.TaskDialog dialog = Autodesk.Windows.TaskDialog.CreateFromFile(
                 new Uri("/Autodesk.Map.PointCloud.UI;component/PointCloudTaskDialogs.xaml", UriKind.RelativeOrAbsolute),
                 "PointCloud.OverwriteISD", null);
             // Button 1002 means overwrite. 1001 and any other result, including closing the
@@ -548,8 +538,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             if (!IsOnProcessing)
                 return;
 
-            Autodesk.Windows.TaskDialog dialog = null;
-            dialog = Autodesk.Windows.TaskDialog.CreateFromFile(
+            Autodesk.Windows.TaskDialog dialog = Autodesk.Windows.TaskDialog.CreateFromFile(
                 new Uri("/Autodesk.Map.PointCloud.UI;component/PointCloudTaskDialogs.xaml", UriKind.RelativeOrAbsolute),
                 "PointCloud.CancelConversion", null);
             int result = dialog.Show();
@@ -581,8 +570,7 @@ namespace Autodesk.Gis.Map.PointCloud.UI
                 return true;
 
             // so generated task should be canceled before closing document.
-            Autodesk.Windows.TaskDialog dialog = null;
-            dialog = Autodesk.Windows.TaskDialog.CreateFromFile(
+            Autodesk.Windows.TaskDialog dialog = Autodesk.Windows.TaskDialog.CreateFromFile(
                 new Uri("/Autodesk.Map.PointCloud.UI;component/PointCloudTaskDialogs.xaml", UriKind.RelativeOrAbsolute), "PointCloud.QuitMap", null);
 
             if (!String.IsNullOrEmpty(sMainInstruction))

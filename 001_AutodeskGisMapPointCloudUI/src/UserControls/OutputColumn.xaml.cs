@@ -9,7 +9,7 @@ using MessageBox = System.Windows.MessageBox;
 namespace Autodesk.Gis.Map.PointCloud.UI.UserControls
 {
     /// <summary>
-    /// OutputColumn.xaml의 상호 작용 논리
+    /// Interaction logic for OutputColumn.xaml
     /// </summary>
     public partial class OutputColumn : Microsoft.Windows.Controls.DataGridTemplateColumn
     {
