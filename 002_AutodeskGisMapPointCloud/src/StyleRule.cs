@@ -109,8 +109,7 @@ namespace Autodesk.Gis.Map.PointCloud
         { 
             get
             {
-                double* pRet = PointCloudStyleRule.get_minValue(m_imp);
-                return *pRet;
+                return *PointCloudStyleRule.get_minValue(m_imp);
             }
             set
             {
@@ -121,8 +120,7 @@ namespace Autodesk.Gis.Map.PointCloud
         { 
             get
             {
-                double* pRet = PointCloudStyleRule.get_maxValue(m_imp);
-                return *pRet;
+                return *PointCloudStyleRule.get_maxValue(m_imp);
             }
             set
             {

@@ -127,8 +127,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         {
             get
             {
-                double* pRet = PCM_GridCreateParams.get_CellSize(m_pImp);
-                return *pRet;
+                return *PCM_GridCreateParams.get_CellSize(m_pImp);
             }
         }
         public unsafe CellUnits Units
@@ -157,8 +156,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         {
             get
             {
-                double* pRet = PCM_GridCreateParams.get_SearchRadius(m_pImp);
-                return *pRet;
+                return *PCM_GridCreateParams.get_SearchRadius(m_pImp);
             }
         }
         public unsafe bool FillGaps
@@ -308,16 +306,14 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         {
             get
             {
-                sbyte* sptr = PCM_Datum.get_GroupName((PCM_Datum*)m_pImp);
-                return new string(sptr);
+                return new string(PCM_Datum.get_GroupName((PCM_Datum*)m_pImp));
             }
         }
         public unsafe string OutputFile
         {
             get
             {
-                sbyte* sptr = PCM_Datum.get_OutputFile((PCM_Datum*)m_pImp);
-                return new string(sptr);
+                return new string(PCM_Datum.get_OutputFile((PCM_Datum*)m_pImp));
             }
         }
         /// <summary>
@@ -455,16 +451,14 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
         {
             get
             {
-                sbyte* sptr = PCM_Datum.get_GroupName((PCM_Datum*)m_pImp);
-                return new string(sptr);
+                return new string(PCM_Datum.get_GroupName((PCM_Datum*)m_pImp));
             }
         }
         public unsafe string OutputFile
         {
             get
             {
-                sbyte* sptr = PCM_Datum.get_OutputFile((PCM_Datum*)m_pImp);
-                return new string(sptr);
+                return new string(PCM_Datum.get_OutputFile((PCM_Datum*)m_pImp));
             }
         }
         public unsafe GridCreateParams GridParams
