@@ -108,8 +108,8 @@ namespace Autodesk.Gis.Map.PointCloud.UI
 
             if (ParentWindow.Dock != Autodesk.AutoCAD.Windows.DockSides.None)
             {
-                if ((int)Autodesk.AutoCAD.Windows.DockSides.Top == (int)ParentWindow.DockEnabled ||
-                    (int)Autodesk.AutoCAD.Windows.DockSides.Bottom == (int)ParentWindow.DockEnabled)
+                if (Autodesk.AutoCAD.Windows.DockSides.Top == ParentWindow.DockEnabled ||
+                    Autodesk.AutoCAD.Windows.DockSides.Bottom == ParentWindow.DockEnabled)
                 {
                     // When docking is enabled only at the top or bottom, 16 units of width are
                     // held back from the palette width.

@@ -9,7 +9,7 @@ namespace Autodesk.Gis.Map.PointCloud
     /// </summary>
     public static unsafe class ManagedCloudStylizationHelpers
     {
-        public static void* new_ManagedStylization_1()
+        public static void* new_ManagedStylization()
         {
             return mapImport.@new((ulong)sizeof(PointCloudStylization));
         }

@@ -382,11 +382,11 @@ namespace Autodesk.Gis.Map.PointCloud
 					break;
 			    }
 
-                    var r1 = new Rule(sText, (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
+                    var styleRule = new Rule(sText, (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
                     // Index keeps the rule's position in the stylization, so UI changes can be
                     // mapped back to the source rule.
-                    r1.Index = (int)i;
-                    ClassificationStyle.Rules.Add(r1);
+                    styleRule.Index = (int)i;
+                    ClassificationStyle.Rules.Add(styleRule);
                 }
             }
 
@@ -409,9 +409,9 @@ namespace Autodesk.Gis.Map.PointCloud
 
                 // The label shows the range as "min - max" in the current culture, e.g. min 10.5
                 // and max 20 give "10.5 - 20".
-                var r1 = new Rule(min.ToString() + " - " + max.ToString(), (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
-                r1.Index = (int)i;
-                ElevationStyle.Rules.Add(r1);
+                var styleRule = new Rule(min.ToString() + " - " + max.ToString(), (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
+                styleRule.Index = (int)i;
+                ElevationStyle.Rules.Add(styleRule);
             }
 
             // Throws when the stylization has no rules, because Rules is then empty.
@@ -432,9 +432,9 @@ namespace Autodesk.Gis.Map.PointCloud
                 double min = rule.minValue;
 
                 // Same "min - max" label as elevation, e.g. min 0 and max 255 give "0 - 255".
-                var r1 = new Rule(min.ToString() + " - " + max.ToString(), (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
-                r1.Index = (int)i;
-                IntensityStyle.Rules.Add(r1);
+                var styleRule = new Rule(min.ToString() + " - " + max.ToString(), (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
+                styleRule.Index = (int)i;
+                IntensityStyle.Rules.Add(styleRule);
             }
 
             // Throws when the stylization has no rules, because Rules is then empty.

@@ -14,7 +14,7 @@ namespace Autodesk.Gis.Map.PointCloud
             PointCloudStylization* target;
             // Storage is allocated first and the native object is built in it below. If building
             // throws, the catch frees the storage before rethrowing, so nothing leaks.
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization_1();
+            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 // A null allocation leaves m_imp null, and every later member passes that null
@@ -35,7 +35,7 @@ namespace Autodesk.Gis.Map.PointCloud
         public unsafe Stylization(Stylization other)
         {
             PointCloudStylization* target;
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization_1();
+            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 // When allocation succeeded, a null other throws here inside the try, so the
@@ -56,7 +56,7 @@ namespace Autodesk.Gis.Map.PointCloud
         public unsafe Stylization(StylizationType st)
         {
             PointCloudStylization* target;
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization_1();
+            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 if (target != null)
@@ -75,7 +75,7 @@ namespace Autodesk.Gis.Map.PointCloud
         public unsafe Stylization()
         {
             PointCloudStylization* target;
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization_1();
+            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 if (target != null)
