@@ -27,9 +27,9 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
 
         public static void ClearSourceFiles(PCM_Datum* d)
         {
-            while (RemoveSourceFile(d, 0))
-            {
-            }
+            for (uint i = 0; i < d->m_sourceFileCount; i++)
+                mapImport.delete(d->m_sourceFiles[i]);
+            d->m_sourceFileCount = 0;
         }
 
         public static uint SourceFileCount(PCM_Datum* d)
