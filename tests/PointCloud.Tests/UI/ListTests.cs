@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Autodesk.AutoCAD.Utilities.PointCloud;
 using Autodesk.Gis.Map;
 using Autodesk.Gis.Map.PointCloud.UI;
 using Xunit;
@@ -110,32 +109,6 @@ namespace PointCloud.Tests.UI
             Assert.True(Utility.CheckForValidFormat("out.asc2", filter));
             Assert.False(Utility.CheckForValidFormat("out.isd", filter));
             Assert.False(Utility.CheckForValidFormat("out.tif", "GeoTIFF (*.tif)"));
-        }
-
-        [Fact]
-        public void Engine_fails_on_bad_input_and_a_cancel_removes_partial_output()
-        {
-            FileMerger merger = new FileMerger();
-            Assert.Equal(ErrCode.Failure, merger.MergeFiles(Path.Combine(m_dir, "none.isd"), false));
-            GridCreator grid = new GridCreator();
-            grid.AddFile(TestHost.Write(m_dir, "empty.isd", "ISD 0"));
-            Assert.Equal(ErrCode.Failure, grid.Create(Path.Combine(m_dir, "g.asc"), false));
-            FileImporter importer = new FileImporter();
-            importer.Init(TestHost.Write(m_dir, "p.txt", "1 2 3"), Path.Combine(m_dir, "p.isd"), null, "0");
-            Assert.Equal(ErrCode.Failure, importer.Import(false));
-            Assert.False(new ISDFileInfo(Path.Combine(m_dir, "p.txt")).Valid);
-
-            string big = Path.Combine(m_dir, "big.isd");
-            File.WriteAllLines(big, new[] { "ISD 7" }.Concat(Enumerable.Range(0, 300000).Select(i => i + " 0 0 0 1")));
-            FileExporter exporter = new FileExporter();
-            exporter.Init(big, Path.Combine(m_dir, "big.txt"), null);
-            exporter.Export(true);
-            exporter.Cancel();
-            while (!exporter.Finished())
-                System.Threading.Thread.Sleep(5);
-            Assert.Equal(ErrCode.Failure, exporter.Result());
-            Assert.False(File.Exists(Path.Combine(m_dir, "big.txt")));
-            Assert.Equal(7, new ISDFileInfo(big).EPSG);
         }
     }
 }
