@@ -25,6 +25,8 @@ namespace PointCloud.Tests.UI
                 Thread.Sleep(5);
             }
             while (!finished);
+            // The poll that saw the end may have read the progress just before it was complete.
+            status = task.GetStatusMessage();
             return task.GetResultCode();
         }
 
