@@ -403,11 +403,10 @@ namespace Autodesk.Gis.Map.PointCloud.UI
             if (_tasks.Count == 0)
                 return;
 
-            bool bNeedOverwritePC = false;
             bool bOverwrite = true;
             // A creation time marks an item as already converted. If any item has one, the user is
             // asked once to overwrite for the whole batch.
-            bNeedOverwritePC = _tasks.Exists(item => (item._imp.CreationTime != null));
+            bool bNeedOverwritePC = _tasks.Exists(item => (item._imp.CreationTime != null));
             if (bNeedOverwritePC)
             {
                 bOverwrite = CanOverwrite();

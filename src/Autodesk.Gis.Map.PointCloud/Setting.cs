@@ -1,6 +1,5 @@
 using System;
 using Autodesk.Windows;
-using System.Windows.Media;
 using System.Collections.ObjectModel;
 using Autodesk.Gis.Map.Utilities;
 using Autodesk.Gis.Map.Project;
@@ -232,8 +231,7 @@ namespace Autodesk.Gis.Map.PointCloud
 
         public static System.ValueType AutoCADColorToMediaColor(Autodesk.AutoCAD.Colors.Color acadColor)
         {
-            // Each channel is cast to byte; a value above 255 keeps only its low eight bits.
-            return System.Windows.Media.Color.FromRgb((byte)acadColor.Red, (byte)acadColor.Green, (byte)acadColor.Blue);
+            return System.Windows.Media.Color.FromRgb(acadColor.Red, acadColor.Green, acadColor.Blue);
         }
 
         #endregion
@@ -315,7 +313,7 @@ namespace Autodesk.Gis.Map.PointCloud
                 for (i = 0; i < ruleCount; i++)
                 {
                     var rule = style[i];
-                    ClassificationStyle.Rules[(int)i].Color = (Color)AutoCADColorToMediaColor(rule.color);
+                    ClassificationStyle.Rules[(int)i].Color = AutoCADColorToMediaColor(rule.color);
                     ClassificationStyle.Rules[(int)i].Checked = rule.visible;
                 }
             }
@@ -382,7 +380,7 @@ namespace Autodesk.Gis.Map.PointCloud
 					break;
 			    }
 
-                    var styleRule = new Rule(sText, (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
+                    var styleRule = new Rule(sText, AutoCADColorToMediaColor(rule.color), rule.visible);
                     // Index keeps the rule's position in the stylization, so UI changes can be
                     // mapped back to the source rule.
                     styleRule.Index = (int)i;
@@ -409,7 +407,7 @@ namespace Autodesk.Gis.Map.PointCloud
 
                 // The label shows the range as "min - max" in the current culture, e.g. min 10.5
                 // and max 20 give "10.5 - 20".
-                var styleRule = new Rule(min.ToString() + " - " + max.ToString(), (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
+                var styleRule = new Rule(min.ToString() + " - " + max.ToString(), AutoCADColorToMediaColor(rule.color), rule.visible);
                 styleRule.Index = (int)i;
                 ElevationStyle.Rules.Add(styleRule);
             }
@@ -432,7 +430,7 @@ namespace Autodesk.Gis.Map.PointCloud
                 double min = rule.minValue;
 
                 // Same "min - max" label as elevation, e.g. min 0 and max 255 give "0 - 255".
-                var styleRule = new Rule(min.ToString() + " - " + max.ToString(), (Color)AutoCADColorToMediaColor(rule.color), rule.visible);
+                var styleRule = new Rule(min.ToString() + " - " + max.ToString(), AutoCADColorToMediaColor(rule.color), rule.visible);
                 styleRule.Index = (int)i;
                 IntensityStyle.Rules.Add(styleRule);
             }

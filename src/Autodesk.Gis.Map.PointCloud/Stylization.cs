@@ -11,10 +11,9 @@ namespace Autodesk.Gis.Map.PointCloud
         //! \brief Prototype copy constructor.
         public unsafe Stylization(PointCloudStylization* other)
         {
-            PointCloudStylization* target;
             // Storage is allocated first and the native object is built in it below. If building
             // throws, the catch frees the storage before rethrowing, so nothing leaks.
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
+            PointCloudStylization* target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 // A null allocation leaves m_imp null, and every later member passes that null
@@ -34,8 +33,7 @@ namespace Autodesk.Gis.Map.PointCloud
         //! \brief Managed side copy constructor.
         public unsafe Stylization(Stylization other)
         {
-            PointCloudStylization* target;
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
+            PointCloudStylization* target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 // When allocation succeeded, a null other throws here inside the try, so the
@@ -55,8 +53,7 @@ namespace Autodesk.Gis.Map.PointCloud
         //! \brief Constructs a new Stylization of specified type with no dimension and no rules.
         public unsafe Stylization(StylizationType st)
         {
-            PointCloudStylization* target;
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
+            PointCloudStylization* target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 if (target != null)
@@ -74,8 +71,7 @@ namespace Autodesk.Gis.Map.PointCloud
         //! \brief Constructs a new Stylization with undefined type and no dimension and no rules.
         public unsafe Stylization()
         {
-            PointCloudStylization* target;
-            target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
+            PointCloudStylization* target = (PointCloudStylization*)ManagedCloudStylizationHelpers.new_ManagedStylization();
             try
             {
                 if (target != null)

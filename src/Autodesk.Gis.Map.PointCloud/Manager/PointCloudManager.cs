@@ -294,10 +294,9 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
                 // memory.
                 if (i < PCM_Datum.SourceFileCount((PCM_Datum*)m_pImp))
                 {
-                    sbyte* sptr = PCM_Datum.get_SourceFile((PCM_Datum*)m_pImp, i);
                     // The native string is copied into a managed string as narrow characters up to
                     // its terminator.
-                    sRet = new string(sptr);
+                    sRet = new string(PCM_Datum.get_SourceFile((PCM_Datum*)m_pImp, i));
                 }
                 return sRet;
             }
@@ -441,8 +440,7 @@ namespace Autodesk.Gis.Map.PointCloud.Manager
                 string sRet = null;
                 if (i < PCM_Datum.SourceFileCount((PCM_Datum*)m_pImp))
                 {
-                    sbyte* sptr = PCM_Datum.get_SourceFile((PCM_Datum*)m_pImp, i);
-                    sRet = new string(sptr);
+                    sRet = new string(PCM_Datum.get_SourceFile((PCM_Datum*)m_pImp, i));
                 }
                 return sRet;
             }
